@@ -1,0 +1,50 @@
+// Stand-in for the framework's System.Management (WMI), which Mono does not implement. It holds
+// only what Util.UsbPortList calls: the class Win32_PnPEntity lists one device per serial port
+// found as a COM<n> entry in the current directory, the name Mono's SerialPort opens.
+using System.Collections.Generic;
+using System.IO;
+using System.Text.RegularExpressions;
+
+namespace System.Management
+{
+    public class ManagementBaseObject
+    {
+        private readonly string _name;
+
+        internal ManagementBaseObject(string name)
+        {
+            _name = name;
+        }
+
+        public object GetPropertyValue(string propertyName)
+        {
+            return propertyName == "Name" ? _name : null;
+        }
+    }
+
+    public class ManagementClass
+    {
+        private readonly string _path;
+
+        public ManagementClass(string path)
+        {
+            _path = path;
+        }
+
+        public List<ManagementBaseObject> GetInstances()
+        {
+            List<ManagementBaseObject> list = new List<ManagementBaseObject>();
+            if (_path != "Win32_PnPEntity")
+                return list;
+            string[] entries = Directory.GetFileSystemEntries(".");
+            Array.Sort(entries, StringComparer.Ordinal);
+            foreach (string entry in entries)
+            {
+                string name = Path.GetFileName(entry);
+                if (Regex.IsMatch(name, @"^COM[1-9][0-9]{0,2}$"))
+                    list.Add(new ManagementBaseObject("USB Serial Device (" + name + ")"));
+            }
+            return list;
+        }
+    }
+}
