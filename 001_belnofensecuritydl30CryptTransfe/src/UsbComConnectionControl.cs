@@ -219,8 +219,8 @@ namespace belnofen.security.dl30.CryptTransfer
             return ansData.ToArray();
         }
         /// <summary>
-        /// Expects a 6-byte status. Every failure, including the specific checks below, is rethrown
-        /// as USB_ERR_GET_STATUS by the catch-all.
+        /// Expects a 6-byte status. The device and version checks below report their own
+        /// messages; any other failure is rethrown as USB_ERR_GET_STATUS.
         /// </summary>
         public void checkStatus()
         {
@@ -240,6 +240,10 @@ namespace belnofen.security.dl30.CryptTransfer
                     throw new ApplicationException(Properties.Resource.USB_ERR_UNSUPPORT_VER);
                 }
             }
+            catch (ApplicationException)
+            {
+                throw;
+            }
             catch
             {
                 throw new ApplicationException(Properties.Resource.USB_ERR_GET_STATUS);
@@ -247,13 +251,13 @@ namespace belnofen.security.dl30.CryptTransfer
         }
         /// <summary>
         /// Sends the key in a 'P' frame, then data in 1024-byte 'p' blocks numbered from 1
-        /// (wrapping at 255). The loop condition is &lt;=, so 2048 bytes give blocks 1, 2 and an
-        /// empty third block marked last; empty data sends one empty last block.
+        /// (wrapping at 255), the last one marked; 2048 bytes give blocks 1 and 2, and empty data
+        /// sends one empty last block.
         /// </summary>
         public void sendData(string key, byte[] data, byte value)
         {
             sendCommand('P', Util.getBytes(key), 0x00, false);
-            for (int blockNo = 1; (blockNo - 1) * 1024 <= data.Length; blockNo++)
+            for (int blockNo = 1; (blockNo - 1) * 1024 < Math.Max(data.Length, 1); blockNo++)
             {
                 int pos = (blockNo - 1) * 1024;
                 byte[] buffer = new byte[Math.Min(1024, data.Length - pos)];

@@ -191,8 +191,7 @@ namespace belnofen.security.dl30.LCA {
 			    return;
 			}
 
-			// file_num counts the paths that are set; both branches raise it to 2, since no CA
-			// certificate is added on this path.
+			// file_num counts the paths that are set; no CA certificate is added on this path.
 			paths.cert = di_tmp.FullName + @"\private\cert.der";
 			paths.file_num++;
 			paths.key = di_tmp.FullName + @"\private\pkey.der";
@@ -239,6 +238,25 @@ namespace belnofen.security.dl30.LCA {
 			    }
 			    paths.key = fiKey3.FullName;
 			    paths.file_num++;
+
+			    //CA証明書コピー
+			    if (dlg.ExistsLCA) {
+				FileInfo fiCA1 = new FileInfo(dlg.txtLCA.Text);
+				FileInfo fiCA2 = new FileInfo(di_tmp.FullName + @"\cacert_tmp.der");
+				FileInfo fiCA3 = new FileInfo(di_tmp.FullName + @"\cacert.crt");
+				fiCA1.CopyTo(fiCA2.FullName);
+				if (!SSLProcess.ConvType(new DirectoryInfo(_pathRoot), fiCA2, fiCA3, false, false, ref asRes)) {
+				    throw new Exception("");
+				}
+				if (!asRes) {
+				    throw new Exception(String.Format("{0}({1}:{2})", Properties.Resources.ERR_INVALID_FILE, "CA certificate", fiCA1.Name));
+				}
+				if (fiCA3.Length > FSIZE) {
+				    throw new Exception(String.Format("{0}({1})", Properties.Resources.ERR_TOOLARGEFILE, fiCA1.Name));
+				}
+				paths.cace = fiCA3.FullName;
+				paths.file_num++;
+			    }
 			} catch (Exception ex) {
 			    MessageBoxEx.Show(this, Properties.Resources.MSG_FAILE + "\n" + ex.Message, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			    return;
@@ -355,9 +373,11 @@ namespace belnofen.security.dl30.LCA {
 
         private void tbtnRestore_Click(object sender, EventArgs e) {
             if (dlgOpen.ShowDialog(this) == DialogResult.OK) {
-                // Extraction writes into the data folder, but _lca is not reloaded, so the form
-                // keeps showing the old data until it is opened again.
+                // After extraction the restored lca.xml is loaded again, so the form shows, and the
+                // next save keeps, the restored data.
                 if (Archiver.Extract(new FileInfo(dlgOpen.FileName), _pathRoot)) {
+                    Common.LoadLCA(_pathRoot, ref _lca);
+                    this.ShowCA();
                     MessageBoxEx.Show(this, Properties.Resources.MSG_SUCCSESS, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 } else {
                     MessageBoxEx.Show(this, Properties.Resources.MSG_FAILE, MessageBoxButtons.OK, MessageBoxIcon.Error);

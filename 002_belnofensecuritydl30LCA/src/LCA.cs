@@ -61,8 +61,8 @@ namespace belnofen.security.dl30.LCA
             cloneObj.O = this.O;
             cloneObj.OU = this.OU;
             cloneObj.CN = this.CN;
-            // IsLangSet and IsLangEn are not copied, so a clone falls back to the constructor's
-            // values for both.
+            cloneObj.IsLangSet = this.IsLangSet;
+            cloneObj.IsLangEn = this.IsLangEn;
             cloneObj.Path = this.Path;
             cloneObj.IsEmpty = this.IsEmpty;
             foreach (Cert c in this.Certs)

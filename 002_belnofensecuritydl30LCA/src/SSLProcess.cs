@@ -103,7 +103,7 @@ namespace belnofen.security.dl30.LCA
             string capath = diRoot.FullName + "\\demoCA\\cacert.crt";
             string arg = "";
 
-            arg = string.Format("cryptext.dll,CryptExtOpenCER {0}", capath);
+            arg = string.Format("cryptext.dll,CryptExtOpenCER \"{0}\"", capath);
 
             ProcessStartInfo psi = new ProcessStartInfo();
             psi.FileName = "rundll32.exe";
@@ -686,11 +686,14 @@ namespace belnofen.security.dl30.LCA
                     {
                     }
                 }
-                // ExitCode is read before the WaitForExit call. This works because ReadToEnd
-                // returns only once the child has closed its pipes.
-                exitCode = p.ExitCode;
+                // The pipes can close before the process has exited, so ExitCode is read only
+                // after WaitForExit.
                 p.WaitForExit(10000);
                 b = p.HasExited;
+                if (b)
+                {
+                    exitCode = p.ExitCode;
+                }
             }
 
             // The callback runs on the calling thread, which for ShowCA is a pool thread rather
