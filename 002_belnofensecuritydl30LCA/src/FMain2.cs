@@ -94,9 +94,9 @@ namespace belnofen.security.dl30.LCA {
                     // Three files are sent here: the CA certificate, the server certificate and
                     // its key.
                     paths.file_num = 3;
-                    paths.cace = _pathRoot + @"\tmp\SSL\cacert.crt";
-                    paths.cert = _pathRoot + @"\tmp\SSL\private\cert.der";
-                    paths.key = _pathRoot + @"\tmp\SSL\private\pkey.der";
+                    paths.cace = _pathRoot + @"\TMP\SSL\cacert.crt";
+                    paths.cert = _pathRoot + @"\TMP\SSL\private\cert.der";
+                    paths.key = _pathRoot + @"\TMP\SSL\private\pkey.der";
                     using (DTransfer dlg = new DTransfer(_pathRoot + @"\tmp", "SSL", _pathRoot + @"\xfer.xml", paths)) {
                         if (dlg.ShowDialog(this) == DialogResult.OK) {
                             //Success

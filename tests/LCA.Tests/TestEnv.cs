@@ -116,6 +116,7 @@ namespace belnofen.security.dl30.LCA.Tests
         private readonly System.Windows.Forms.Timer _timer = new System.Windows.Forms.Timer { Interval = 50 };
         private readonly Queue<Tuple<string, Func<Form, bool>, Action<Form>>> _steps = new Queue<Tuple<string, Func<Form, bool>, Action<Form>>>();
         private readonly HashSet<Form> _answered = new HashSet<Form>();
+        private readonly Stopwatch _clock = Stopwatch.StartNew();
         private int _wait;
         public readonly List<string> Messages = new List<string>();
         public readonly Queue<DialogResult> Answers = new Queue<DialogResult>();
@@ -144,6 +145,14 @@ namespace belnofen.security.dl30.LCA.Tests
         {
             if (_wait-- > 0)
                 return;
+            if (_clock.Elapsed.TotalSeconds > 90)
+            {
+                // Past any step's time: every dialog is closed, so the test fails instead of hanging.
+                foreach (Form f in new ArrayList(Application.OpenForms))
+                    if (f.Modal)
+                        f.DialogResult = DialogResult.Abort;
+                return;
+            }
             Form top = null;
             foreach (Form f in new ArrayList(Application.OpenForms))
                 if (f.Visible && !_answered.Contains(f))
