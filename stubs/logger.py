@@ -103,9 +103,7 @@ class Serial:
     def run(self):
         while True:
             b = self.read(1)[0]
-            if b == ENQ and self.reply is not None:
-                self.write(self.reply)
-            elif b == NAK and self.reply is not None:
+            if b in (ENQ, NAK) and self.reply is not None:
                 self.write(self.reply)
             elif b == EOT:
                 self.reply = None

@@ -7,11 +7,6 @@ namespace belnofen.security.dl30.LCA.Tests
 {
     public class CertificateTests
     {
-        private static void Press(FMain2 main, string button)
-        {
-            ((ToolStripButton)TestEnv.Get(main, button)).PerformClick();
-        }
-
         [Fact]
         public void First_start_wizard_makes_the_CA_and_Debug_rebuilds_it()
         {
@@ -32,7 +27,7 @@ namespace belnofen.security.dl30.LCA.Tests
                 Assert.Equal("Acme", saved.O);
 
                 File.Delete(Path.Combine(path, "demoCA/cacert.crt"));
-                Press(main, "tbtnDebug");
+                TestEnv.Press(main, "tbtnDebug");
                 Assert.True(File.Exists(Path.Combine(path, "demoCA/cacert.crt")));
                 Assert.Equal(new[] { string.Format(Properties.Resources.MSG_DN, "Acme", "LCA-DL30") + "\n\n" + Properties.Resources.MSG_CREATE_CA,
                     Properties.Resources.MSG_SUCCSESS, "Sucseed." }, r.Messages);
@@ -50,7 +45,7 @@ namespace belnofen.security.dl30.LCA.Tests
             using (FMain2 main = new FMain2(path))
             {
                 main.Show();
-                Press(main, "tbtnNewCA");
+                TestEnv.Press(main, "tbtnNewCA");
                 Assert.Equal(0, r.Pending);
                 LCA now = (LCA)TestEnv.Get(main, "_lca");
                 Assert.Equal("Acme", now.O);
@@ -83,7 +78,7 @@ namespace belnofen.security.dl30.LCA.Tests
                 r.Answers.Enqueue(DialogResult.OK);
                 r.Answers.Enqueue(DialogResult.OK);
                 r.Answers.Enqueue(DialogResult.Cancel);
-                ((ToolStripButton)TestEnv.Get(main, "tbtnNewCertificate")).PerformClick();
+                TestEnv.Press(main, "tbtnNewCertificate");
                 Assert.Equal(new[] { Properties.Resources.ERR_INVALID_VALUE, Properties.Resources.ERR_INVALID_VALUE, Properties.Resources.MSG_REMOVE_ITEM }, r.Messages);
                 ListViewItem row = ((ListView)TestEnv.Get(main, "lvCert")).Items[0];
                 Assert.Equal(new[] { "srv1", "www.example.com; api.example.com", "192.168.0.10" }, row.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text));

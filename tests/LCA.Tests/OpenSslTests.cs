@@ -84,7 +84,7 @@ namespace belnofen.security.dl30.LCA.Tests
             using (FMain2 main = new FMain2(path))
             {
                 main.Show();
-                ((ToolStripButton)TestEnv.Get(main, "tbtnTranFile")).PerformClick();
+                TestEnv.Press(main, "tbtnTranFile");
                 Assert.Empty(r.Messages);
             }
             Assert.Equal(3, sent.file_num);
@@ -111,7 +111,7 @@ namespace belnofen.security.dl30.LCA.Tests
                     main.Show();
                     ToolStrip tsMain = (ToolStrip)TestEnv.Get(main, "tsMain");
                     TestEnv.Pump(() => ((ListView)TestEnv.Get(main, "lvCA")).Items.Count == 2);
-                    ((ToolStripButton)TestEnv.Get(main, "tbtnSHowCA")).PerformClick();
+                    TestEnv.Press(main, "tbtnSHowCA");
                     Assert.False(tsMain.Enabled);
                     TestEnv.Pump(() => tsMain.Enabled);
                     SSLProcess.ShowCA(new DirectoryInfo(path), null, c => { code = c; main.CloseCert(c); });

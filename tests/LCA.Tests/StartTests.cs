@@ -82,7 +82,7 @@ namespace belnofen.security.dl30.LCA.Tests
                 using (FMain2 main = new FMain2(path))
                 {
                     main.Show();
-                    ((ToolStripButton)TestEnv.Get(main, "tbtnLanguage")).PerformClick();
+                    TestEnv.Press(main, "tbtnLanguage");
                     Assert.Equal(new[] { Properties.Resources.MSG_LANGUEGE }, r.Messages);
                 }
                 LCA lca = null;
@@ -162,7 +162,7 @@ namespace belnofen.security.dl30.LCA.Tests
                 TestEnv.Pump(() => lvCert.Items.Count == 1);
 
                 r.On("DialogForm", f => ChooseFile(f, zip));
-                ((ToolStripButton)TestEnv.Get(main, "tbtnBackup")).PerformClick();
+                TestEnv.Press(main, "tbtnBackup");
                 Assert.True(File.Exists(zip));
 
                 lvCert.Items[0].Selected = true;
@@ -173,10 +173,10 @@ namespace belnofen.security.dl30.LCA.Tests
                 Assert.Empty(saved.Certs);
 
                 r.On("DialogForm", f => ChooseFile(f, zip));
-                ((ToolStripButton)TestEnv.Get(main, "tbtnRestore")).PerformClick();
+                TestEnv.Press(main, "tbtnRestore");
                 Assert.Equal("srv1", lvCert.Items[0].Text);
 
-                ((ToolStripButton)TestEnv.Get(main, "tbtnLanguage")).PerformClick();
+                TestEnv.Press(main, "tbtnLanguage");
                 Assert.Equal(new[] { Properties.Resources.MSG_SUCCSESS, string.Format(Properties.Resources.MSG_DEL_CERT, "srv1"),
                     Properties.Resources.MSG_SUCCSESS, Properties.Resources.MSG_LANGUEGE }, r.Messages);
             }

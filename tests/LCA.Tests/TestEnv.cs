@@ -64,13 +64,19 @@ namespace belnofen.security.dl30.LCA.Tests
             form.BeginInvoke((MethodInvoker)b.PerformClick);
         }
 
+        /// <summary>Clicks a toolbar button of the main window.</summary>
+        public static void Press(FMain2 main, string button)
+        {
+            ((ToolStripButton)Get(main, button)).PerformClick();
+        }
+
         /// <summary>Runs the message loop until the condition holds.</summary>
-        public static void Pump(Func<bool> done, int seconds = 60)
+        public static void Pump(Func<bool> done)
         {
             Stopwatch sw = Stopwatch.StartNew();
             while (!done())
             {
-                Assert.True(sw.Elapsed.TotalSeconds < seconds, "timed out");
+                Assert.True(sw.Elapsed.TotalSeconds < 60, "timed out");
                 Application.DoEvents();
                 Thread.Sleep(20);
             }
