@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Threading.Tasks;
 
 namespace belnofen.security.dl30.LCA
 {
@@ -51,14 +52,17 @@ namespace belnofen.security.dl30.LCA
 			{
 				using (Process process = Process.Start(processStartInfo))
 				{
-					result.STDO = process.StandardOutput.ReadToEnd();
-					result.STDE = process.StandardError.ReadToEnd();
-					// Waits at most 10 seconds after output is read. If the process is still
-					// running, Status is false and ExitCode stays 0.
+					// Both streams are read while the process runs, so neither pipe can fill and
+					// stall it. Waits at most 10 seconds; if the process is still running, Status
+					// is false, ExitCode stays 0 and no output is taken.
+					Task<string> stdo = process.StandardOutput.ReadToEndAsync();
+					Task<string> stde = process.StandardError.ReadToEndAsync();
 					process.WaitForExit(10000);
 					result.Status = process.HasExited;
 					if (result.Status)
 					{
+						result.STDO = stdo.Result;
+						result.STDE = stde.Result;
 						result.ExitCode = process.ExitCode;
 					}
 				}

@@ -656,15 +656,16 @@ namespace belnofen.security.dl30.LCA
             psi.RedirectStandardError = true;
             using (Process p = Process.Start(psi))
             {
+                // Standard error is read on its own task while standard output is read to its
+                // end, so a child that fills the error pipe first cannot stall either process.
+                Task<string> tErr = p.StandardError.ReadToEndAsync();
                 if (psi.RedirectStandardOutput)
                 {
-                    // Standard output is read to its end before standard error. A child that fills
-                    // the error pipe first can stall both processes.
                     sRdLOut = p.StandardOutput.ReadToEnd();
                 }
                 if (psi.RedirectStandardError)
                 {
-                    sRdLErr = p.StandardError.ReadToEnd();
+                    sRdLErr = tErr.Result;
                 }
                 // An empty title skips logging; otherwise each run overwrites TITLE.log in the
                 // root folder.

@@ -1,5 +1,8 @@
+using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
 
@@ -32,6 +35,28 @@ namespace belnofen.security.dl30.LCA.Tests
                 Assert.Equal(new[] { string.Format(Properties.Resources.MSG_DN, "Acme", "LCA-DL30") + "\n\n" + Properties.Resources.MSG_CREATE_CA,
                     Properties.Resources.MSG_SUCCSESS, "Sucseed." }, r.Messages);
             }
+        }
+
+        [Fact]
+        public void Rebuild_is_not_stalled_by_a_script_that_fills_standard_error()
+        {
+            string path = TestEnv.NewDataFolder();
+            string noisy = Path.Combine(path, "noisy-cmd");
+            File.WriteAllText(noisy, "#!/bin/sh\nhead -c 200000 /dev/zero | tr '\\0' x >&2\nexec \"" + Path.Combine(TestEnv.Stubs, "cmd") + "\" \"$@\"\n");
+            Process.Start("chmod", "+x " + noisy).WaitForExit();
+            string comSpec = Environment.GetEnvironmentVariable("ComSpec");
+            try
+            {
+                Environment.SetEnvironmentVariable("ComSpec", noisy);
+                Task<bool> build = Task.Run(() => SSLProcess.CreateLCA(new DirectoryInfo(path), new LCA { O = "Acme" }));
+                Assert.True(build.Wait(60000), "stalled");
+                Assert.True(build.Result);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("ComSpec", comSpec);
+            }
+            Assert.Contains(new string('x', 200000), File.ReadAllText(Path.Combine(path, "CA.log")));
         }
 
         [Fact]
