@@ -98,7 +98,10 @@ namespace belnofen.security.dl30.LCA
             {
                 if (IPAddress.TryParse(val, out ip))
                 {
-                    rslt = ip.ToString().Equals(val);
+                    // IPv4 must be in the dotted form ToString gives; IPv6 may also be written in
+                    // upper case or without compression.
+                    rslt = ip.ToString().Equals(val)
+                        || (ip.AddressFamily == System.Net.Sockets.AddressFamily.InterNetworkV6 && Regex.IsMatch(val, "^[0-9A-Fa-f:.]+$"));
                 }
             }
             catch
@@ -129,12 +132,12 @@ namespace belnofen.security.dl30.LCA
                     Thread.Sleep(500);
                 }
 
-                // Writes only once the old file is gone.
+                // Writes only once the old file is gone; otherwise the result stays false.
                 if (!File.Exists(path))
                 {
                     File.WriteAllBytes(path, data); 
+                    rslt = true;
                 }
-                rslt = true;
             }
             catch
             {
