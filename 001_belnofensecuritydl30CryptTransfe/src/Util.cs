@@ -127,13 +127,20 @@ namespace belnofen.security.dl30.CryptTransfer
             {
                 List<CodeName> list = new List<CodeName>();
                 Regex comRe = new Regex(@"\((COM[1-9][0-9]{0,2})\)");
-                foreach (ManagementBaseObject item in new ManagementClass("Win32_PnPEntity").GetInstances())
+                // The class, its instance collection and each instance hold WMI resources, so
+                // all three are disposed once read.
+                using (ManagementClass pnpClass = new ManagementClass("Win32_PnPEntity"))
+                using (ManagementObjectCollection instances = pnpClass.GetInstances())
                 {
-                    string Name = Convert.ToString(item.GetPropertyValue("Name"));
-                    MatchCollection matches = comRe.Matches(Name);
-                    if (matches.Count > 0)
+                    foreach (ManagementBaseObject item in instances)
                     {
-                        list.Add(new CodeName(matches[matches.Count - 1].Groups[1].Value, Name));
+                        string Name = Convert.ToString(item.GetPropertyValue("Name"));
+                        item.Dispose();
+                        MatchCollection matches = comRe.Matches(Name);
+                        if (matches.Count > 0)
+                        {
+                            list.Add(new CodeName(matches[matches.Count - 1].Groups[1].Value, Name));
+                        }
                     }
                 }
                 return list;

@@ -1,13 +1,14 @@
 // Stand-in for the framework's System.Management (WMI), which Mono does not implement. It holds
 // only what Util.UsbPortList calls: the class Win32_PnPEntity lists one device per serial port
-// found as a COM<n> entry in the current directory, the name Mono's SerialPort opens.
+// found as a COM<n> entry in the current directory, the name Mono's SerialPort opens. It holds
+// no WMI resources, so Dispose has nothing to release.
 using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
 
 namespace System.Management
 {
-    public class ManagementBaseObject
+    public class ManagementBaseObject : IDisposable
     {
         private readonly string _name;
 
@@ -20,9 +21,20 @@ namespace System.Management
         {
             return propertyName == "Name" ? _name : null;
         }
+
+        public void Dispose()
+        {
+        }
     }
 
-    public class ManagementClass
+    public class ManagementObjectCollection : List<ManagementBaseObject>, IDisposable
+    {
+        public void Dispose()
+        {
+        }
+    }
+
+    public class ManagementClass : IDisposable
     {
         private readonly string _path;
 
@@ -31,9 +43,9 @@ namespace System.Management
             _path = path;
         }
 
-        public List<ManagementBaseObject> GetInstances()
+        public ManagementObjectCollection GetInstances()
         {
-            List<ManagementBaseObject> list = new List<ManagementBaseObject>();
+            ManagementObjectCollection list = new ManagementObjectCollection();
             if (_path != "Win32_PnPEntity")
                 return list;
             string[] entries = Directory.GetFileSystemEntries(".");
@@ -45,6 +57,10 @@ namespace System.Management
                     list.Add(new ManagementBaseObject("USB Serial Device (" + name + ")"));
             }
             return list;
+        }
+
+        public void Dispose()
+        {
         }
     }
 }
