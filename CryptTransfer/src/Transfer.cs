@@ -185,7 +185,7 @@ namespace belnofen.security.dl30.CryptTransfer
 		/// Codes not listed map to an empty message; a nonzero error_code is appended on a new
 		/// line, e.g. code 5 adds the XFER_ERR_CODE text followed by "5".
 		/// </summary>
-		private string GetXgerErrString(DL30XferErrEnum code, int error_code)
+		private string GetXferErrString(DL30XferErrEnum code, int error_code)
 		{
 			string s = "";
 
@@ -304,7 +304,7 @@ namespace belnofen.security.dl30.CryptTransfer
                         // the message is filled from it.
                         if (!this.LogonDL30Ver2_0(connCtrl, ip_com, ref result.xfer_rslt.Code))
                         {
-                            throw new ApplicationException(GetXgerErrString(result.xfer_rslt.Code, 0));
+                            throw new ApplicationException(GetXferErrString(result.xfer_rslt.Code, 0));
                         }
                         int error_code = 0;
                         // One sequence buffer is shared across all three puts in this session.
@@ -317,7 +317,7 @@ namespace belnofen.security.dl30.CryptTransfer
                                 byte[] cert = File.ReadAllBytes(_path.cert);
                                 if (connCtrl.put(Util.getBytes("CERT"), cert, (uint)cert.Length, ref error_code, seq_num, ref result.xfer_rslt.Code) == false)
                                 {
-                                    throw new ApplicationException(GetXgerErrString(result.xfer_rslt.Code, error_code));
+                                    throw new ApplicationException(GetXferErrString(result.xfer_rslt.Code, error_code));
                                 }
                                 Progress(false);
                             }
@@ -327,7 +327,7 @@ namespace belnofen.security.dl30.CryptTransfer
                                 byte[] key = File.ReadAllBytes(_path.key);
                                 if (connCtrl.put(Util.getBytes("KEY"), key, (uint)key.Length, ref error_code, seq_num, ref result.xfer_rslt.Code) == false)
                                 {
-                                    throw new ApplicationException(GetXgerErrString(result.xfer_rslt.Code, error_code));
+                                    throw new ApplicationException(GetXferErrString(result.xfer_rslt.Code, error_code));
                                 }
                                 Progress(false);
                             }
@@ -337,7 +337,7 @@ namespace belnofen.security.dl30.CryptTransfer
                                 byte[] cace = File.ReadAllBytes(_path.cace);
                                 if (connCtrl.put(Util.getBytes("CACE"), cace, (uint)cace.Length, ref error_code, seq_num, ref result.xfer_rslt.Code) == false)
                                 {
-                                    throw new ApplicationException(GetXgerErrString(result.xfer_rslt.Code, error_code));
+                                    throw new ApplicationException(GetXferErrString(result.xfer_rslt.Code, error_code));
                                 }
                                 Progress(false);
                             }

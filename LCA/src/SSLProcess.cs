@@ -671,17 +671,17 @@ namespace belnofen.security.dl30.LCA
                 // root folder.
                 if (titleLog != "")
                 {
-                    StringBuilder xxx = new StringBuilder();
-                    xxx.AppendLine("---- " + titleLog + " : " + DateTime.Now.ToString() + "----");
-                    xxx.AppendLine("[STDO]"); 
-                    xxx.Append(sRdLOut);
-                    xxx.AppendLine();
-                    xxx.AppendLine("[STDE]");
-                    xxx.Append(sRdLErr);
-                    xxx.AppendLine();
+                    StringBuilder log = new StringBuilder();
+                    log.AppendLine("---- " + titleLog + " : " + DateTime.Now.ToString() + "----");
+                    log.AppendLine("[STDO]"); 
+                    log.Append(sRdLOut);
+                    log.AppendLine();
+                    log.AppendLine("[STDE]");
+                    log.Append(sRdLErr);
+                    log.AppendLine();
                     try
                     {
-                        File.WriteAllText(pathLog + "\\" + titleLog + ".log", xxx.ToString());
+                        File.WriteAllText(pathLog + "\\" + titleLog + ".log", log.ToString());
                     }
                     catch (Exception ex)
                     {
