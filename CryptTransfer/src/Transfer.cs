@@ -396,9 +396,9 @@ namespace belnofen.security.dl30.CryptTransfer
                 if (rslt.select_usb)
                 {
                     cmbUSBPort.Enabled = true;
-                    // Zero is treated as the "no error" value of each enum; any other code shows
-                    // the message and keeps the dialog open.
-                    if (rslt.usb_reslt.Code == 0)
+                    // The NONE value of each enum means no error; any other code shows the
+                    // message and keeps the dialog open.
+                    if (rslt.usb_reslt.Code == UsbErrEnum.IDS_USB_ERR_NONE)
                     {
                         this.DialogResult = DialogResult.OK;
                     }
@@ -415,7 +415,7 @@ namespace belnofen.security.dl30.CryptTransfer
                     iudPort.Enabled = true;
                     txtUserID.Enabled = true;
                     txtPassword.Enabled = true;
-                    if (rslt.xfer_rslt.Code == 0)
+                    if (rslt.xfer_rslt.Code == DL30XferErrEnum.IDS_ERR_TYPE_NONE)
                     {
                         this.DialogResult = DialogResult.OK;
                     }

@@ -56,7 +56,7 @@ namespace belnofen.security.dl30.LCA
 			{
 				// Match only switches this check on or off. Any non-empty Match applies the same
 				// fixed pattern.
-				if (Match != "" && !Common.VerifyDN("^[a-zA-Z_][a-zA-Z0-9_\\.\\,\\-\\s]*", txtValue.Text))
+				if (Match != "" && !Common.VerifyDN(Common.SV_DN, txtValue.Text))
 				{
 					MessageBoxEx.Show(this, Resources.ERR_INVALID_VALUE);
 					DialogResult = DialogResult.None;
