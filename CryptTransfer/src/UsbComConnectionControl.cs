@@ -306,7 +306,7 @@ namespace belnofen.security.dl30.CryptTransfer
                 {
                     if ((crc << 1) > UInt16.MaxValue)
                     {
-                        crc = (ushort)((((ushort)(crc << 1)) & UInt16.MaxValue) ^ 0x1021);
+                        crc = (ushort)(((crc << 1) & UInt16.MaxValue) ^ 0x1021);
                     }
                     else
                     {

@@ -33,8 +33,7 @@ namespace belnofen.security.dl30.LCA
 		/// </summary>
 		public ExecResult ExecuteComSpec(string pathWork, string cmd)
 		{
-			string environmentVariable = Environment.GetEnvironmentVariable("ComSpec");
-			return Execute(pathWork, environmentVariable, string.Format("/c \"{0}\"", cmd));
+			return Execute(pathWork, Environment.GetEnvironmentVariable("ComSpec"), string.Format("/c \"{0}\"", cmd));
 		}
 
 		public ExecResult Execute(string pathWork, string exec, string cmd)

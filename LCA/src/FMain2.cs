@@ -322,8 +322,6 @@ namespace belnofen.security.dl30.LCA {
             if (lvCert.SelectedItems.Count != 1) {
                 e.Cancel = true;
                 return;
-            } else {
-                ListViewItem item = lvCert.SelectedItems[0];
             }
         }
 
